@@ -1,0 +1,43 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class SingleManager : MonoBehaviour
+{
+    float timet;
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        timet += Time.deltaTime;
+    }
+
+    private void OnTriggerEnter(Collider other)
+    {
+        if (other.name == "Cube" && timet > 5 || other.name == "Uneven_Ground_Dirt" && timet > 5 || other.name == "Tile_Area2"
+            && timet > 5 || other.name == "GrassTile" && timet > 5)
+        {
+            timet = 0;
+            Debug.Log("Cube AI");
+            GetComponent<UnityStandardAssets.Utility.WaypointProgressTracker>().resetcar();
+        }
+
+        if (other.name == "spikeeee(Clone)")
+        {
+            Debug.Log("Slow down");
+            Destroy(other.gameObject);
+        }
+
+        if (other.name == "Bombee(Clone)")
+        {
+            Debug.Log("Slow down");
+            Destroy(other.gameObject,1);
+        }
+
+    }
+   
+}

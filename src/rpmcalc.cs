@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class rpmcalc : MonoBehaviour {
+	public Transform tyre;
+	public float old_angle;
+	public float new_angle;
+	public Quaternion rot;
+	public Quaternion rot2;
+	public Vector3 axis;
+	public float change;
+	public float rpm;
+	void Start () {
+		axis = Vector3.right;
+		rot = tyre.transform.localRotation;
+		rot.ToAngleAxis (out old_angle, out axis);
+	}
+	void FixedUpdate () 
+	{
+		rot2 = rot;
+		axis=new Vector3(1.0f,0.0f,0.0f);
+		rot = tyre.transform.rotation;
+		new_angle = Quaternion.Angle (rot2, rot);
+		rpm = (new_angle / Time.fixedDeltaTime) * 0.167f;
+	}
+}
