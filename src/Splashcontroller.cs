@@ -174,6 +174,12 @@ public class Splashcontroller : MonoBehaviour
 		}
 	}
 	
+	void OnDestroy ()
+	{
+		readv.OnAdClosed -= HandleRewardBasedVideoClosed;
+		readv.OnAdRewarded -= HandleRewardBasedVideoRewarded;
+		readv.OnAdFailedToLoad -= HandleRewardBasedVideoFailedToLoad;
+	}
 	// Update is called once per frame
 	void Update ()
     {

@@ -81,6 +81,12 @@ public class SelectionController : MonoBehaviour
         requestread();
         Social.ReportProgress("YOUR_ACHIEVEMENT_ID_0", 100, (bool successs) => { });
     }
+    private void OnDestroy()
+    {
+        readv.OnAdClosed -= HandleRewardBasedVideoClosed;
+        readv.OnAdRewarded -= HandleRewardBasedVideoRewarded;
+        readv.OnAdFailedToLoad -= HandleRewardBasedVideoFailedToLoad;
+    }
     // Update is called once per frame
     private void Update()
     {

@@ -1,0 +1,6 @@
+namespace UnityStandardAssets.Vehicles.Car
+{
+    public class CarControllerM : CarController
+    {
+    }
+}
