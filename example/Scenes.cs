@@ -56,6 +56,14 @@ public static class Scenes
 
     static Transform Panel(string name, Transform parent, bool active = false) => Go(name, parent, active).transform;
 
+    static GameObject Dialog(string name, Transform parent, string yes, UnityAction yesClick, string no, UnityAction noClick)
+    {
+        Transform dialog = Panel(name, parent);
+        Btn(yes, dialog, yesClick);
+        Btn(no, dialog, noClick);
+        return dialog.gameObject;
+    }
+
     static void Menu()
     {
         Go("Ads").AddComponent<Adsdisplay>();
@@ -138,12 +146,8 @@ public static class Scenes
         sc.coinheadfail = new[] { Txt("CoinHead", got, "You Got"), Txt("CoinSub", got, "Coins") };
         sc.coinerant = Txt("CoinAmount", got);
         Btn("CoinGetClose", got, sc.earnclose);
-        sc.exit = Panel("ExitDialog", ui).gameObject;
-        Btn("ExitYes", sc.exit.transform, sc.exityesclk);
-        Btn("ExitNo", sc.exit.transform, sc.exitnoclk);
-        sc.review = Panel("ReviewDialog", ui).gameObject;
-        Btn("Rate Now", sc.review.transform, sc.Rateclk);
-        Btn("Later", sc.review.transform, sc.laterclk);
+        sc.exit = Dialog("ExitDialog", ui, "ExitYes", sc.exityesclk, "ExitNo", sc.exitnoclk);
+        sc.review = Dialog("ReviewDialog", ui, "Rate Now", sc.Rateclk, "Later", sc.laterclk);
     }
 
     static void Garage()
@@ -190,12 +194,8 @@ public static class Scenes
         gc.notenough = poor.gameObject;
         gc.watch2 = Btn("Watch For Coins", poor, () => gc.Watchclk("rupiya"));
         Btn("NotEnoughClose", poor, gc.closenotenoughclk);
-        gc.exit = Panel("ExitDialog", ui).gameObject;
-        Btn("ExitYes", gc.exit.transform, gc.exityclk);
-        Btn("ExitNo", gc.exit.transform, gc.exitnclk);
-        gc.review = Panel("ReviewDialog", ui).gameObject;
-        Btn("Rate Now", gc.review.transform, gc.Rateclk);
-        Btn("Later", gc.review.transform, gc.laterclk);
+        gc.exit = Dialog("ExitDialog", ui, "ExitYes", gc.exityclk, "ExitNo", gc.exitnclk);
+        gc.review = Dialog("ReviewDialog", ui, "Rate Now", gc.Rateclk, "Later", gc.laterclk);
     }
 
     static void Lobby()

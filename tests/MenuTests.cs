@@ -56,6 +56,12 @@ public class MenuTests : Play
         Assert.Contains("facebook.com", Do("click Facebook"));
         Assert.Contains("Achievements:", Do("click Achievements"));
         Assert.Contains("Leaderboards:", Do("click Leaderboard"));
+        Do("click Single Player", "click Next", "click Track0", "click Coin Store", "click InAppClose");
+        Assert.NotNull(Find("LapPanel"));
+        Do("click LapBack", "click TrackBack");
+        Assert.NotNull(Find("CarPanel"));
+        Do("click CarBack");
+        Assert.NotNull(Find("MainPanel"));
         Do("key Escape", "click ExitYes");
         Assert.True(Application.quit);
     }
