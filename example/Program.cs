@@ -45,7 +45,6 @@ public static class Game
     {
         string[] words = line.Trim().Split(' ', 2);
         string rest = words.Length > 1 ? words[1] : "";
-        int last = rest.LastIndexOf(' ');
         switch (words[0])
         {
             case "scene": SceneManager.LoadScene(int.Parse(rest)); break;
@@ -68,7 +67,10 @@ public static class Game
                 GameObject car = names.Length > 1 ? GameObject.Find(names[1]) : GameObject.FindGameObjectWithTag("Player");
                 Engine.Touch(car, Named<Collider>(names[0]));
                 break;
-            case "lan": NetworkDiscovery.hosts[rest.Substring(last + 1)] = rest.Substring(0, last); break;
+            case "lan":
+                int ip = rest.LastIndexOf(' ');
+                NetworkDiscovery.hosts[rest.Substring(ip + 1)] = rest.Substring(0, ip);
+                break;
             case "peer": Named<LobbyManager>("LobbyManager").AddPlayer(rest); break;
             case "frames": for (int i = int.Parse(rest); i > 0; i--) Engine.Frame(); return;
             case "show": Show(); return;
@@ -92,8 +94,8 @@ public static class Game
 
     static void Pointer(GameObject g, bool down)
     {
-        foreach (var h in g.GetComponents<IPointerDownHandler>()) if (down) h.OnPointerDown(new PointerEventData());
-        foreach (var h in g.GetComponents<IPointerUpHandler>()) if (!down) h.OnPointerUp(new PointerEventData());
+        if (down) foreach (var h in g.GetComponents<IPointerDownHandler>()) h.OnPointerDown(new PointerEventData());
+        else foreach (var h in g.GetComponents<IPointerUpHandler>()) h.OnPointerUp(new PointerEventData());
     }
 
     static void Show()

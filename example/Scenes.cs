@@ -229,9 +229,12 @@ public static class Scenes
         return c;
     }
 
-    static GameObject Dropped(string name, float life)
+    // Prefabs that every car shares, made once: a dropped spike or bomb and a skid trail, each gone after its life.
+    static GameObject spike, bomb, trail;
+
+    static GameObject Dropped(string name, float life, bool trigger = true)
     {
-        GameObject g = Trigger(name, 0).gameObject;
+        GameObject g = trigger ? Trigger(name, 0).gameObject : Go(name);
         g.AddComponent<SelfDestruct>().LifeTime = life;
         return Engine.Prefab(g);
     }
@@ -256,15 +259,13 @@ public static class Scenes
         physics.wheels = wheels;
         CarController controller = multi ? car.AddComponent<CarControllerM>() : car.AddComponent<CarController>();
         if (multi) car.AddComponent<MultiManager>();
-        controller.spikeeee = Dropped("spikeeee", 30);
-        controller.Bombee = Dropped("Bombee", 30);
+        controller.spikeeee = spike ??= Dropped("spikeeee", 30);
+        controller.Bombee = bomb ??= Dropped("Bombee", 30);
         car.AddComponent<WaypointProgressTracker>();
         var skid = car.AddComponent<SkidMarksGenerate>();
         skid.WC = wheels;
         skid.cont = wheels.Select(w => w.gameObject).ToArray();
-        var trail = Go("SkidTrail");
-        trail.AddComponent<SelfDestruct>().LifeTime = 5;
-        skid.skidtrailprefab = Engine.Prefab(trail);
+        skid.skidtrailprefab = trail ??= Dropped("SkidTrail", 5, false);
         car.AddComponent<rpmcalc>().tyre = wheels[0].transform;
         car.AddComponent<setCG>().Car = rigidbody;
         return car;

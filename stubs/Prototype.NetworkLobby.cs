@@ -21,7 +21,7 @@ namespace Prototype.NetworkLobby
         public NetworkDiscovery discovery;
         public GameObject gamePlayerPrefab;
         public string playScene;
-        public bool hosting, joined;
+        bool hosting, joined;
         readonly List<GameObject> players = new List<GameObject>();
 
         void Start() => DontDestroyOnLoad(gameObject);
