@@ -18,8 +18,9 @@ public class rpmcalc : MonoBehaviour {
 	{
 		rot2 = rot;
 		axis=new Vector3(1.0f,0.0f,0.0f);
-		rot = tyre.transform.rotation;
-		new_angle = Quaternion.Angle (rot2, rot);
+		rot = tyre.transform.localRotation;
+		Quaternion turn = Quaternion.Inverse (rot2) * rot;
+		new_angle = 2f * Mathf.Atan2 (Mathf.Abs (Vector3.Dot (new Vector3 (turn.x, turn.y, turn.z), axis)), Mathf.Abs (turn.w)) * Mathf.Rad2Deg;
 		rpm = (new_angle / Time.fixedDeltaTime) * 0.167f;
 	}
 }

@@ -211,6 +211,7 @@ namespace UnityEngine
     {
         public const float Deg2Rad = (float)(Math.PI / 180), Rad2Deg = (float)(180 / Math.PI);
         public static float Abs(float f) => Math.Abs(f);
+        public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
         public static float Floor(float f) => (float)Math.Floor(f);
         public static int CeilToInt(float f) => (int)Math.Ceiling(f);
         public static float Max(float a, float b) => Math.Max(a, b);
@@ -227,7 +228,8 @@ namespace UnityEngine
     public static class Time
     {
         public static float time { get; internal set; }
-        public static float deltaTime => Engine.step;
+        public static float timeScale { get; set; } = 1;
+        public static float deltaTime => Engine.step * timeScale;
         public static float fixedDeltaTime => Engine.step;
     }
 

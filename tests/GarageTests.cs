@@ -54,9 +54,13 @@ public class GarageTests : Play
     public void ServiceCosts3000Coins()
     {
         PlayerPrefs.SetFloat("Damage0", 12);
-        PlayerPrefs.SetInt("Coins", 5000);
-        Do("scene 1", "click Car0", "click Pay 3000");
-        Assert.Equal(2000, Coins);
+        PlayerPrefs.SetInt("Coins", 2900);
+        Do("scene 1", "click Car0");
+        Assert.False(Pressable("Pay 3000"));
+        Do("click ServiceClose", "click Left", "click Car1", "click Watch For Coins", "click NotEnoughClose", "click Right", "click Car0");
+        int earned = Coins;
+        Do("click Pay 3000");
+        Assert.Equal(earned - 3000, Coins);
         Assert.Equal("Select", Text("Car0Label"));
         Assert.Equal(0f, Find("Car0Damage").GetComponent<Slider>().value);
     }

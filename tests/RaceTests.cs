@@ -58,17 +58,26 @@ public class RaceTests : Play
     public void PauseResumeResetAndMainMenu()
     {
         Race();
-        Do("click Pausebtn");
+        Do("drive 1", "frames 100", "click Pausebtn");
         Assert.Equal("Pause", Text("Gamest"));
         Assert.Equal("Resume", Text("ResText"));
-        Do("click Restart");
+        string time = Text("Timet");
+        float[] at = Enumerable.Append(Others, Player).Select(car => car.transform.position.z).ToArray();
+        Do("frames 200");
+        Assert.Equal(time, Text("Timet"));
+        Assert.Equal(at, Enumerable.Append(Others, Player).Select(car => car.transform.position.z));
+        Do("click Restart", "frames 100");
         Assert.Null(Find("Pause"));
+        Assert.NotEqual(time, Text("Timet"));
         Do("drive 1", "frames 200", "drive 0", "click Reset");
         var tracker = Player.GetComponent<WaypointProgressTracker>();
         Assert.Equal(0f, Player.GetComponent<Rigidbody>().velocity.magnitude, 1);
         Assert.Equal(tracker.progressDistance, Player.transform.position.z, 1);
         Do("click Pausebtn", "click Main Menu");
         Assert.Equal("menu", SceneManager.GetActiveScene().name);
+        Race();
+        Do("frames 60");
+        Assert.Equal("0:1", Text("Timet"));
     }
 
     [Fact]
@@ -135,5 +144,12 @@ public class RaceTests : Play
         Assert.Equal(-0.5f, Player.GetComponent<Rigidbody>().centerOfMass.y);
         Do("frames 160");
         Assert.DoesNotContain(Object.FindObjectsOfType<SelfDestruct>(), s => s.name == "SkidTrail(Clone)");
+        // Through the first corner the wheels turn no faster than at top speed (160 KMH, about 1210 rpm).
+        Do("frames 240");
+        for (int i = 0; i < 40; i++)
+        {
+            Do("frames 1");
+            Assert.InRange(Player.GetComponent<rpmcalc>().rpm, 1000, 1215);
+        }
     }
 }

@@ -364,6 +364,10 @@ public class SelectionController : MonoBehaviour
             {
                 pay3.interactable = false;
             }
+            else
+            {
+                pay3.interactable = true;
+            }
             serviceui.SetActive(true);
         }
     }

@@ -279,6 +279,7 @@ public class singlepositionfinder : MonoBehaviour
   {
       Debug.Log("pause and Out");
     pause.SetActive(true);
+      Time.timeScale = 0;
       GameObject.Find("ResText").GetComponent<Text>().text ="Resume";
       GameObject.Find("Restart").GetComponent<Button>().onClick.AddListener(Resume);
       GameObject.Find("Gamest").GetComponent<Text>().text="Pause";
@@ -287,6 +288,7 @@ public class singlepositionfinder : MonoBehaviour
   public void Resume()
   {
       pause.SetActive(false);
+      Time.timeScale = 1;
 
   }
   public void Restart()
@@ -298,6 +300,7 @@ public class singlepositionfinder : MonoBehaviour
     {
         PlayerPrefs.SetString("FirstTime","No");
         PlayerPrefs.Save();
+        Time.timeScale = 1;
         SceneManager.LoadScene(0);
     }
 }
