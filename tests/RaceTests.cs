@@ -58,18 +58,20 @@ public class RaceTests : Play
     public void PauseResumeResetAndMainMenu()
     {
         Race();
-        Do("drive 1", "frames 100", "click Pausebtn");
+        Do("drive 1", "frames 300", "hold Nitrobtn", "frames 20", "release Nitrobtn", "click Pausebtn");
         Assert.Equal("Pause", Text("Gamest"));
         Assert.Equal("Resume", Text("ResText"));
         string time = Text("Timet");
+        float nitro = Find("Nitrobar").GetComponent<UnityEngine.UI.Image>().fillAmount;
         float[] at = Enumerable.Append(Others, Player).Select(car => car.transform.position.z).ToArray();
         Do("frames 200");
         Assert.Equal(time, Text("Timet"));
+        Assert.Equal(nitro, Find("Nitrobar").GetComponent<UnityEngine.UI.Image>().fillAmount);
         Assert.Equal(at, Enumerable.Append(Others, Player).Select(car => car.transform.position.z));
-        Do("click Restart", "frames 100");
+        Do("click Restart", "frames 50");
         Assert.Null(Find("Pause"));
         Assert.NotEqual(time, Text("Timet"));
-        Do("drive 1", "frames 200", "drive 0", "click Reset");
+        Do("drive 1", "frames 100", "drive 0", "click Reset");
         var tracker = Player.GetComponent<WaypointProgressTracker>();
         Assert.Equal(0f, Player.GetComponent<Rigidbody>().velocity.magnitude, 1);
         Assert.Equal(tracker.progressDistance, Player.transform.position.z, 1);

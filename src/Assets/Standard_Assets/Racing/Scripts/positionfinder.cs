@@ -70,7 +70,7 @@ public class singlepositionfinder : MonoBehaviour
         {
         GameObject.Find("Timet").GetComponent<Text>().text = minutes+":"+seconds;
         }
-        GameObject.Find("Nitrobar").GetComponent<Image>().fillAmount += 0.0005f;
+        GameObject.Find("Nitrobar").GetComponent<Image>().fillAmount += 0.0005f * Time.timeScale;
        GameObject[] al =  GameObject.FindGameObjectsWithTag("MPlayer");
        players=new GameObject[al.Length+1];
        
