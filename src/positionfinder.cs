@@ -52,12 +52,11 @@ public class positionfinder : MonoBehaviour {
 			GameObject.Find ("Timet").GetComponent<Text> ().text = min+":"+sec;
 		}
 		GameObject.Find ("Nitrobar").GetComponent<Image>().fillAmount+=0.0005f;
-		GameObject[] temp;
-		temp = GameObject.FindGameObjectsWithTag ("MPlayer");
-		players = new GameObject[temp.Length + 1];
-		for (int i = 0; i < temp.Length; i++)
+		GameObject[] others = GameObject.FindGameObjectsWithTag ("MPlayer");
+		players = new GameObject[others.Length + 1];
+		for (int i = 0; i < others.Length; i++)
 		{
-			players[i] = temp[i];
+			players[i] = others[i];
 		}
 		players [players.Length-1] = GameObject.FindGameObjectWithTag ("Player");
 		GameObject player = GameObject.FindGameObjectWithTag ("Player");
@@ -66,9 +65,9 @@ public class positionfinder : MonoBehaviour {
 		for (int i = 0; i < players.Length; i++) {
 			for (int j = 0; j < players.Length-1;  j++) {
 				if (players [j].GetComponent<WaypointProgressTracker> ().progressDistance < players [j + 1].GetComponent<WaypointProgressTracker> ().progressDistance) {
-					GameObject temp1 = players [j];
+					GameObject temp = players [j];
 					players [j] = players [j + 1];
-					players [j + 1] = temp1;
+					players [j + 1] = temp;
 				}
 			}
 		}
@@ -129,30 +128,30 @@ public class positionfinder : MonoBehaviour {
 			if (iad.IsLoaded ()) {
 				iad.Show ();
 			}
-			int t = PlayerPrefs.GetInt ("Played");
-			t++;
-			PlayerPrefs.SetInt ("Played", t);
+			int played = PlayerPrefs.GetInt ("Played");
+			played++;
+			PlayerPrefs.SetInt ("Played", played);
 			PlayerPrefs.Save ();
 			if (Social.localUser.authenticated) {
-				Social.ReportScore (t, "YOUR_LEADERBOARD_ID", (bool success) => {
+				Social.ReportScore (played, "YOUR_LEADERBOARD_ID", (bool success) => {
 					Debug.Log ("Score updated");
 				});
 			}
 			string pos = GameObject.Find ("POS").GetComponent<Text> ().text;
-			string[] temp = pos.Split (' ');
-			string[] temp1 = temp [0].Split ('/');
+			string[] splitpos = pos.Split (' ');
+			string[] finalpos = splitpos [0].Split ('/');
 			int coin;
-			if (temp1 [0] == "1") {
+			if (finalpos [0] == "1") {
 				coin = 4000;
-			} else if (temp1 [0] == "2") {
+			} else if (finalpos [0] == "2") {
 				coin = 3000;
-			} else if (temp1 [0] == "3") {
+			} else if (finalpos [0] == "3") {
 				coin = 2000;
 			} else {
 				coin = 1000;
 			}
-			int i = PlayerPrefs.GetInt ("SelectedCar");
-			coin = coin + ((i + 1) * 200);
+			int car = PlayerPrefs.GetInt ("SelectedCar");
+			coin = coin + ((car + 1) * 200);
 			pause.SetActive (true);
 			GameObject.Find ("Gamest").GetComponent<Text> ().text = "Game Over";
 			GameObject.Find ("ResText").GetComponent<Text> ().text = "Restart";

@@ -50,10 +50,7 @@ public class singlepositionfinder : MonoBehaviour
 
     public void requestiad()
     {
-        string aid="";
-            
-            aid = "YOUR_INTERSTITIAL_AD_UNIT_ID";
-        
+        string aid = "YOUR_INTERSTITIAL_AD_UNIT_ID";
         iad= new InterstitialAd(aid);
         AdRequest request = new AdRequest.Builder().Build();
         iad.LoadAd(request);
@@ -71,16 +68,16 @@ public class singlepositionfinder : MonoBehaviour
         GameObject.Find("Timet").GetComponent<Text>().text = minutes+":"+seconds;
         }
         GameObject.Find("Nitrobar").GetComponent<Image>().fillAmount += 0.0005f * Time.timeScale;
-       GameObject[] al =  GameObject.FindGameObjectsWithTag("MPlayer");
-       players=new GameObject[al.Length+1];
+       GameObject[] others =  GameObject.FindGameObjectsWithTag("MPlayer");
+       players=new GameObject[others.Length+1];
        
-        for(int i  =0;i<al.Length;i++)
+        for(int i  =0;i<others.Length;i++)
         {
-            players[i] = al[i];
+            players[i] = others[i];
         }
         players[players.Length-1] = GameObject.FindGameObjectWithTag("Player");
-         GameObject pc = GameObject.FindGameObjectWithTag("Player");
-        float speed = (float) pc.GetComponent<UnityStandardAssets.Vehicles.Car.CarController>().CurrentSpeed;
+         GameObject player = GameObject.FindGameObjectWithTag("Player");
+        float speed = player.GetComponent<UnityStandardAssets.Vehicles.Car.CarController>().CurrentSpeed;
         speed=(speed*1.609344f);
         GameObject.Find("speedt").GetComponent<Text>().text=Math.Floor(speed).ToString()+" KMH";
        for(int k = 0;k<players.Length;k++)
@@ -90,9 +87,9 @@ public class singlepositionfinder : MonoBehaviour
             {
                 if(players[kj].GetComponent<WaypointProgressTracker>().progressDistance < players[kj+1].GetComponent<WaypointProgressTracker>().progressDistance)
                 {
-                    GameObject t12 =players[kj];
+                    GameObject temp =players[kj];
                     players[kj] = players[kj+1];
-                    players[kj+1] = t12;
+                    players[kj+1] = temp;
                 }
             }
 
@@ -110,13 +107,13 @@ public class singlepositionfinder : MonoBehaviour
 
            if(SceneManager.GetActiveScene().name == "cars single")
            {
-           float fi =  distancetr/1040f;
-           int dd =  Mathf.CeilToInt(fi);
+           float dist =  distancetr/1040f;
+           int ceil =  Mathf.CeilToInt(dist);
             if(!overb)
             {
-           GameObject.Find("Lap").GetComponent<Text>().text = dd.ToString()+"/"+ laps.ToString()+" Lap";
+           GameObject.Find("Lap").GetComponent<Text>().text = ceil.ToString()+"/"+ laps.ToString()+" Lap";
             }
-           if(dd>laps && !overb)
+           if(ceil>laps && !overb)
            {
                
               players[j].GetComponent<SinglePlayerMan>().gameoverrr();
@@ -126,14 +123,14 @@ public class singlepositionfinder : MonoBehaviour
            else if(SceneManager.GetActiveScene().name == "cars single 2")
            {
                
-               float fi =  distancetr/1700f;
+               float dist =  distancetr/1700f;
                
-           int dd =  Mathf.CeilToInt(fi);
+           int ceil =  Mathf.CeilToInt(dist);
            if(!overb)
             {
-           GameObject.Find("Lap").GetComponent<Text>().text = dd.ToString()+"/"+ laps.ToString()+" Lap";
+           GameObject.Find("Lap").GetComponent<Text>().text = ceil.ToString()+"/"+ laps.ToString()+" Lap";
             }
-           if(dd>laps && !overb)
+           if(ceil>laps && !overb)
            {
                
               players[j].GetComponent<SinglePlayerMan>().gameoverrr();
@@ -144,14 +141,14 @@ public class singlepositionfinder : MonoBehaviour
            else if(SceneManager.GetActiveScene().name == "cars single 3")
            {
                
-               float fi =  distancetr/2020f;
+               float dist =  distancetr/2020f;
                
-           int dd =  Mathf.CeilToInt(fi);
+           int ceil =  Mathf.CeilToInt(dist);
            if(!overb)
             {
-           GameObject.Find("Lap").GetComponent<Text>().text = dd.ToString()+"/"+ laps.ToString()+" Lap";
+           GameObject.Find("Lap").GetComponent<Text>().text = ceil.ToString()+"/"+ laps.ToString()+" Lap";
             }
-           if(dd>laps && !overb)
+           if(ceil>laps && !overb)
            {
               
               players[j].GetComponent<SinglePlayerMan>().gameoverrr();
@@ -162,14 +159,14 @@ public class singlepositionfinder : MonoBehaviour
            else if(SceneManager.GetActiveScene().name == "cars single 4")
            {
                
-               float fi =  distancetr/2135f;
+               float dist =  distancetr/2135f;
                
-           int dd =  Mathf.CeilToInt(fi);
+           int ceil =  Mathf.CeilToInt(dist);
            if(!overb)
             {
-           GameObject.Find("Lap").GetComponent<Text>().text = dd.ToString()+"/"+ laps.ToString()+" Lap";
+           GameObject.Find("Lap").GetComponent<Text>().text = ceil.ToString()+"/"+ laps.ToString()+" Lap";
             }
-           if(dd>laps && !overb)
+           if(ceil>laps && !overb)
            {
                
               players[j].GetComponent<SinglePlayerMan>().gameoverrr();
@@ -193,18 +190,18 @@ public class singlepositionfinder : MonoBehaviour
       {
           iad.Show();
       }
-     int plnow = PlayerPrefs.GetInt("Played");
-     plnow++;
-     PlayerPrefs.SetInt("Played",plnow);
+     int played = PlayerPrefs.GetInt("Played");
+     played++;
+     PlayerPrefs.SetInt("Played",played);
      PlayerPrefs.Save();
     if(Social.localUser.authenticated)
     {
-        Social.ReportScore(plnow,"YOUR_LEADERBOARD_ID",(bool success) => {
+        Social.ReportScore(played,"YOUR_LEADERBOARD_ID",(bool success) => {
         Debug.Log("Score updated");
     } );
     }
-     string k =   GameObject.Find("POS").GetComponent<Text>().text;
-    string[] splitpos = k.Split(' ');
+     string pos =   GameObject.Find("POS").GetComponent<Text>().text;
+    string[] splitpos = pos.Split(' ');
     string[] finalpos = splitpos[0].Split('/');
     int finalcoins=0;
     if(finalpos[0] =="1")
@@ -223,33 +220,33 @@ public class singlepositionfinder : MonoBehaviour
     {
         finalcoins=1000;
     }
-    int sc = PlayerPrefs.GetInt("SelectedCar");
-     finalcoins=finalcoins +(sc+1)*200;
-    int sl = PlayerPrefs.GetInt("SelectedTrack");
-    int ls  =PlayerPrefs.GetInt("SelectedLap");
-   string ctm =  PlayerPrefs.GetString(sl+"lap"+ls.ToString());
-   string[] ss = ctm.Split(':');
+    int car = PlayerPrefs.GetInt("SelectedCar");
+     finalcoins=finalcoins +(car+1)*200;
+    int track = PlayerPrefs.GetInt("SelectedTrack");
+    int lap  =PlayerPrefs.GetInt("SelectedLap");
+   string besttime =  PlayerPrefs.GetString(track+"lap"+lap.ToString());
+   string[] best = besttime.Split(':');
 
     string txt =  GameObject.Find("Timet").GetComponent<Text>().text;
-     string[] tt = txt.Split(':');
+     string[] time = txt.Split(':');
      
-    if(Convert.ToInt32(ss[0]) == 0 && Convert.ToInt32(ss[1]) == 0)
+    if(Convert.ToInt32(best[0]) == 0 && Convert.ToInt32(best[1]) == 0)
     {
-        PlayerPrefs.SetString(sl+"lap"+ls.ToString(),GameObject.Find("Timet").GetComponent<Text>().text);
+        PlayerPrefs.SetString(track+"lap"+lap.ToString(),GameObject.Find("Timet").GetComponent<Text>().text);
     }
-    else if(Convert.ToInt32(tt[0]) < Convert.ToInt32(ss[0]))
+    else if(Convert.ToInt32(time[0]) < Convert.ToInt32(best[0]))
     {
-        PlayerPrefs.SetString(sl+"lap"+ls.ToString(),GameObject.Find("Timet").GetComponent<Text>().text);
+        PlayerPrefs.SetString(track+"lap"+lap.ToString(),GameObject.Find("Timet").GetComponent<Text>().text);
     }
-    else if((Convert.ToInt32(tt[0]) == Convert.ToInt32(ss[0])) && (Convert.ToInt32(tt[1]) < Convert.ToInt32(ss[1])))
+    else if((Convert.ToInt32(time[0]) == Convert.ToInt32(best[0])) && (Convert.ToInt32(time[1]) < Convert.ToInt32(best[1])))
     {
-    PlayerPrefs.SetString(sl+"lap"+ls.ToString(),GameObject.Find("Timet").GetComponent<Text>().text);
+    PlayerPrefs.SetString(track+"lap"+lap.ToString(),GameObject.Find("Timet").GetComponent<Text>().text);
     }
       pause.SetActive(true);
       GameObject.Find("Gamest").GetComponent<Text>().text="Game Over";
       GameObject.Find("ResText").GetComponent<Text>().text="Restart";
       GameObject.Find("Restart").GetComponent<Button>().onClick.AddListener(Restart);
-      int no =1;
+      int cpu =1;
       for(int i = 0; i < players.Length ; i++)
       {
         GameObject.Find("Posi"+(i+1).ToString()).GetComponent<Text>().text = (i+1).ToString();
@@ -266,9 +263,9 @@ public class singlepositionfinder : MonoBehaviour
            else
            {
                
-               GameObject.Find("Name"+(i+1).ToString()).GetComponent<Text>().text ="CPU"+no.ToString();
+               GameObject.Find("Name"+(i+1).ToString()).GetComponent<Text>().text ="CPU"+cpu.ToString();
                GameObject.Find("Time"+(i+1).ToString()).GetComponent<Text>().text = "-";
-               no++;
+               cpu++;
            }
            
           
