@@ -493,36 +493,28 @@ public class Splashcontroller : MonoBehaviour
 			
 			case "com.cyvivio.miniracingmania.50kcoin":
 				Debug.Log("yeay, money!");
-				int con4 = PlayerPrefs.GetInt ("Coins");
-				con4 = con4 + 50000;
-				PlayerPrefs.SetInt ("Coins", con4);
+				PlayerPrefs.SetInt ("Coins", PlayerPrefs.GetInt ("Coins") + 50000);
 				PlayerPrefs.Save ();
 				coinerant.text = "50000";
 				coingetui.SetActive (true);
 				break;
 			case "com.cyvivio.miniracingmania.100kcoin":
 				Debug.Log("yeay, money!");
-				int con5 = PlayerPrefs.GetInt ("Coins");
-				con5 = con5 + 100000;
-				PlayerPrefs.SetInt ("Coins", con5);
+				PlayerPrefs.SetInt ("Coins", PlayerPrefs.GetInt ("Coins") + 100000);
 				PlayerPrefs.Save ();
 				coinerant.text = "100000";
 				coingetui.SetActive (true);
 				break;
 			case "com.cyvivio.miniracingmania.250kcoin":
 				Debug.Log("yeay, money!");
-				int con6 = PlayerPrefs.GetInt ("Coins");
-				con6 = con6 + 250000;
-				PlayerPrefs.SetInt ("Coins", con6);
+				PlayerPrefs.SetInt ("Coins", PlayerPrefs.GetInt ("Coins") + 250000);
 				PlayerPrefs.Save ();
 				coinerant.text = "250000";
 				coingetui.SetActive (true);
 				break;
 			case "com.cyvivio.miniracingmania.600kcoin":
 				Debug.Log("yeay, money!");
-				int con7 = PlayerPrefs.GetInt ("Coins");
-				con7 = con7 + 600000;
-				PlayerPrefs.SetInt ("Coins", con7);
+				PlayerPrefs.SetInt ("Coins", PlayerPrefs.GetInt ("Coins") + 600000);
 				PlayerPrefs.Save ();
 				coinerant.text = "600000";
 				coingetui.SetActive (true);
@@ -560,13 +552,13 @@ public class Splashcontroller : MonoBehaviour
 	}
 	public void HandleRewardBasedVideoRewarded(object sender, Reward args)
 	{
-		int con = UnityEngine.Random.Range (100, 400);
-		int con2 = PlayerPrefs.GetInt ("Coins");
-		con2 = con2 + con;
-		PlayerPrefs.SetInt ("Coins", con2);
+		int reward = UnityEngine.Random.Range (100, 400);
+		int coins = PlayerPrefs.GetInt ("Coins");
+		coins = coins + reward;
+		PlayerPrefs.SetInt ("Coins", coins);
 		PlayerPrefs.Save ();
 		coingetui.SetActive (true);
-		coinerant.text = con.ToString ();
+		coinerant.text = reward.ToString ();
 		requestread ();
 	}
 	public void moreappclk()
@@ -582,9 +574,9 @@ public class Splashcontroller : MonoBehaviour
 		if (PlayerPrefs.GetString ("Has" + carnums) == "No") {
 			int need = Convert.ToInt32 (pricelist [carnums].GetComponent<Text> ().text);
 			if (PlayerPrefs.GetInt ("Coins") - need >= 0) {
-				int con1 = PlayerPrefs.GetInt ("Coins");
-				con1 = con1 - need;
-				PlayerPrefs.SetInt ("Coins", con1);
+				int coins = PlayerPrefs.GetInt ("Coins");
+				coins = coins - need;
+				PlayerPrefs.SetInt ("Coins", coins);
 				PlayerPrefs.SetString ("Has" + carnums, "Yes");
 				PlayerPrefs.Save ();
 				switch (carnums) {
@@ -819,9 +811,9 @@ public class Splashcontroller : MonoBehaviour
 	public void laterclk()
 	{
 		if (PlayerPrefs.HasKey ("Later")) {
-			int temp = PlayerPrefs.GetInt ("Later");
-			temp = temp + 1;
-			PlayerPrefs.SetInt ("Later", temp);
+			int later = PlayerPrefs.GetInt ("Later");
+			later = later + 1;
+			PlayerPrefs.SetInt ("Later", later);
 		} else {
 			PlayerPrefs.SetInt ("Later", 1);
 		}

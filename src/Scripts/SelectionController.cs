@@ -28,9 +28,9 @@ public class SelectionController : MonoBehaviour
     public Button watch2;
     public GameObject exit;
     public GameObject review;
-    int i;
-    int t;
-    string su;
+    int carnum;
+    int tracknum;
+    string adfor;
     // Start is called before the first frame update
     void Start()
     {
@@ -41,11 +41,11 @@ public class SelectionController : MonoBehaviour
         readv.OnAdClosed += HandleRewardBasedVideoClosed;
         readv.OnAdRewarded += HandleRewardBasedVideoRewarded;
         readv.OnAdFailedToLoad += HandleRewardBasedVideoFailedToLoad;
-        t = PlayerPrefs.GetInt("SelectedTrack");
-        i = PlayerPrefs.GetInt("SelectedCar");
-        selectlist[t].transform.GetChild(0).transform.GetChild(0).GetComponent<Text>().text = "Selected";
-        selectlist[t].transform.GetChild(0).GetComponent<Button>().interactable = false;
-        gameObject.transform.position = new Vector3(i * -10, 6.2f, 15.08f);
+        tracknum = PlayerPrefs.GetInt("SelectedTrack");
+        carnum = PlayerPrefs.GetInt("SelectedCar");
+        selectlist[tracknum].transform.GetChild(0).transform.GetChild(0).GetComponent<Text>().text = "Selected";
+        selectlist[tracknum].transform.GetChild(0).GetComponent<Button>().interactable = false;
+        gameObject.transform.position = new Vector3(carnum * -10, 6.2f, 15.08f);
         for (int a = 0; a < pricelist.Length; a++)
         {
             if(PlayerPrefs.GetString("Has" + a) == "Yes")
@@ -68,16 +68,16 @@ public class SelectionController : MonoBehaviour
         {
             review.SetActive(true);
         }
-        if(PlayerPrefs.GetFloat("Damage" + i) >= 10)
+        if(PlayerPrefs.GetFloat("Damage" + carnum) >= 10)
         {
-            pricelist[i].transform.GetChild(0).transform.GetChild(0).GetComponent<Text>().text = "Service";
+            pricelist[carnum].transform.GetChild(0).transform.GetChild(0).GetComponent<Text>().text = "Service";
         }
         else
         {
-            pricelist[i].transform.GetChild(0).transform.GetChild(0).GetComponent<Text>().text = "Selected";
-            pricelist[i].transform.GetChild(0).GetComponent<Button>().interactable = false;
+            pricelist[carnum].transform.GetChild(0).transform.GetChild(0).GetComponent<Text>().text = "Selected";
+            pricelist[carnum].transform.GetChild(0).GetComponent<Button>().interactable = false;
         }
-        pricelist[i].SetActive(true);
+        pricelist[carnum].SetActive(true);
         requestread();
         Social.ReportProgress("YOUR_ACHIEVEMENT_ID_0", 100, (bool successs) => { });
     }
@@ -109,7 +109,7 @@ public class SelectionController : MonoBehaviour
         coint.text = PlayerPrefs.GetInt("Coins").ToString();
         for (int a = 0; a < pricelist.Length; a++)
         {
-            if(a == i)
+            if(a == carnum)
             {
                 pricelist[a].SetActive(true);
             }
@@ -120,7 +120,7 @@ public class SelectionController : MonoBehaviour
         }
         for(int a = 0; a < tracklist.Length; a++)
         {
-            if(a == t)
+            if(a == tracknum)
             {
                 tracklist[a].SetActive(true);
                 selectlist[a].SetActive(true);
@@ -147,9 +147,9 @@ public class SelectionController : MonoBehaviour
     {
         if (PlayerPrefs.HasKey("Later"))
         {
-            int l = PlayerPrefs.GetInt("Later");
-            l++;
-            PlayerPrefs.SetInt("Later", l);
+            int later = PlayerPrefs.GetInt("Later");
+            later++;
+            PlayerPrefs.SetInt("Later", later);
         }
         else
             PlayerPrefs.SetInt("Later", 1);
@@ -173,9 +173,9 @@ public class SelectionController : MonoBehaviour
         AdRequest adrequest = new AdRequest.Builder().Build();
         readv.LoadAd(adrequest, aid);
     }
-    public void Watchclk(string kaiad)
+    public void Watchclk(string ad)
     {
-        su = kaiad;
+        adfor = ad;
         if (readv.IsLoaded())
         {
             readv.Show();
@@ -191,7 +191,7 @@ public class SelectionController : MonoBehaviour
     }
     public void HandleRewardBasedVideoRewarded(object sender, Reward args)
     {
-        if (su == "Servicead")
+        if (adfor == "Servicead")
         {
             serviceui.SetActive(false);
             PlayerPrefs.SetFloat("Damage" + servicecarnum, 0);
@@ -200,11 +200,11 @@ public class SelectionController : MonoBehaviour
             pricelist[servicecarnum].transform.GetChild(3).GetComponent<Slider>().value = 0;
             pricelist[servicecarnum].transform.GetChild(3).transform.GetChild(1).transform.GetChild(0).GetComponent<Image>().color = Color.Lerp(Color.green, Color.red, 0 / 10);
         }
-        else if (su == "rupiya")
+        else if (adfor == "rupiya")
         {
-            int coinsss = UnityEngine.Random.Range(100, 400);
+            int reward = UnityEngine.Random.Range(100, 400);
             int coin = PlayerPrefs.GetInt("Coins");
-            coin = coin + coinsss;
+            coin = coin + reward;
             PlayerPrefs.SetInt("Coins", coin);
             PlayerPrefs.Save();
         }
@@ -260,7 +260,7 @@ public class SelectionController : MonoBehaviour
             ra.interactable = false;
             gameObject.GetComponent<Animator>().SetBool("Left", false);
             gameObject.GetComponent<Animator>().SetBool("Right", true);
-            i--;
+            carnum--;
         }
     }
     public void leftarrowclk()
@@ -271,7 +271,7 @@ public class SelectionController : MonoBehaviour
             ra.interactable = false;
             gameObject.GetComponent<Animator>().SetBool("Right", false);
             gameObject.GetComponent<Animator>().SetBool("Left", true);
-            i++;
+            carnum++;
         }
     }
     public void animevent()
@@ -397,16 +397,16 @@ public class SelectionController : MonoBehaviour
     }
     public void trightarrowclk()
     {
-        if(t < 3)
+        if(tracknum < 3)
         {
-            t++;
+            tracknum++;
         }
     }
     public void tleftarrowclk()
     {
-        if(t > 0)
+        if(tracknum > 0)
         {
-            t--;
+            tracknum--;
         }
     }
     public void selecttrackclk(int tracknumber)
