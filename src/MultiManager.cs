@@ -27,7 +27,7 @@ public class MultiManager : NetworkBehaviour {
 			gameObject.tag = "MPlayer";
 			transform.GetChild (0).gameObject.SetActive (false);
 			transform.GetChild (0).GetComponent<Camera> ().enabled = false;
-			transform.GetChild (1).tag = "MCPlayer";;
+			transform.GetChild (1).tag = "MCPlayer";
 			transform.GetChild (3).GetComponent<Camera> ().enabled = false;
 			transform.GetChild (5).GetChild (0).GetComponent<Text> ().text = pname;
 		}
@@ -76,10 +76,10 @@ public class MultiManager : NetworkBehaviour {
 				Destroy (other.gameObject,1f);
 			}
 			if(other.name=="Cube"){
-				int i = PlayerPrefs.GetInt ("SelectedCar");
-				float f = PlayerPrefs.GetFloat ("Damage" + i);
-				f += 0.1f;
-				PlayerPrefs.SetFloat ("Damage" + i, f);
+				int car = PlayerPrefs.GetInt ("SelectedCar");
+				float damage = PlayerPrefs.GetFloat ("Damage" + car);
+				damage += 0.1f;
+				PlayerPrefs.SetFloat ("Damage" + car, damage);
 				PlayerPrefs.Save ();
 				GetComponent<CarControllerM> ().repair = true;
 				GetComponent<CarControllerM> ().puncture ();

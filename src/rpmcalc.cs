@@ -17,7 +17,7 @@ public class rpmcalc : MonoBehaviour {
 	void FixedUpdate () 
 	{
 		rot2 = rot;
-		axis=new Vector3(1.0f,0.0f,0.0f);
+		axis=Vector3.right;
 		rot = tyre.transform.localRotation;
 		Quaternion turn = Quaternion.Inverse (rot2) * rot;
 		new_angle = 2f * Mathf.Atan2 (Mathf.Abs (Vector3.Dot (new Vector3 (turn.x, turn.y, turn.z), axis)), Mathf.Abs (turn.w)) * Mathf.Rad2Deg;

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 public class SingleManager : MonoBehaviour
 {
-    float timet;
+    float timer;
     // Start is called before the first frame update
     void Start()
     {
@@ -13,15 +13,15 @@ public class SingleManager : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        timet += Time.deltaTime;
+        timer += Time.deltaTime;
     }
 
     private void OnTriggerEnter(Collider other)
     {
-        if (other.name == "Cube" && timet > 5 || other.name == "Uneven_Ground_Dirt" && timet > 5 || other.name == "Tile_Area2"
-            && timet > 5 || other.name == "GrassTile" && timet > 5)
+        if (other.name == "Cube" && timer > 5 || other.name == "Uneven_Ground_Dirt" && timer > 5 || other.name == "Tile_Area2"
+            && timer > 5 || other.name == "GrassTile" && timer > 5)
         {
-            timet = 0;
+            timer = 0;
             Debug.Log("Cube AI");
             GetComponent<UnityStandardAssets.Utility.WaypointProgressTracker>().resetcar();
         }

@@ -9,8 +9,8 @@ public class SinglePlayerSpawn : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        int sc = PlayerPrefs.GetInt("SelectedCar");
-        Instantiate(scars[sc], playerpos.position, playerpos.rotation);
+        int car = PlayerPrefs.GetInt("SelectedCar");
+        Instantiate(scars[car], playerpos.position, playerpos.rotation);
         for(int a = 0; a < otherpos.Length; a++)
         {
             Instantiate(aicars[Random.Range(0, 4)], otherpos[a].position, otherpos[a].rotation);

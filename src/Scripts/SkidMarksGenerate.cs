@@ -8,11 +8,11 @@ public class SkidMarksGenerate : MonoBehaviour
 	public GameObject skidtrailprefab;
 	public bool [] slipping;
 	public WheelHit [] WH;
-	private GameObject[] temp;
+	private GameObject[] trails;
 	void Start()
 	{
 		
-		temp = new GameObject[4];
+		trails = new GameObject[4];
 		for (int i=0; i<4; i++)
 		{
 			slipping = new bool[4];
@@ -37,9 +37,9 @@ public class SkidMarksGenerate : MonoBehaviour
 			
 					if (!slipping [i] && WC[i].isGrounded) {
 				
-						temp [i] = (GameObject)Instantiate (skidtrailprefab, cont [i].transform.position, cont [i].transform.rotation);
-						temp [i].transform.SetParent (cont [i].transform);
-						temp [i].transform.localPosition = new Vector3 (0, 0, 0);
+						trails [i] = Instantiate (skidtrailprefab, cont [i].transform.position, cont [i].transform.rotation);
+						trails [i].transform.SetParent (cont [i].transform);
+						trails [i].transform.localPosition = Vector3.zero;
 						slipping [i] = true;
 						continue;
 					}
@@ -49,7 +49,7 @@ public class SkidMarksGenerate : MonoBehaviour
 			
 					if (slipping [i]) {
 				
-						temp [i].transform.parent = null;
+						trails [i].transform.parent = null;
 						slipping [i] = false;
 					}
 				}

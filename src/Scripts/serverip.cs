@@ -36,10 +36,10 @@ public class serverip : NetworkDiscovery
     }
     public override void OnReceivedBroadcast(string fromAddress, string data)
     {
-        string[] name = fromAddress.Split(':');
-        if (!currentGames.ContainsKey(name[3]))
+        string[] address = fromAddress.Split(':');
+        if (!currentGames.ContainsKey(address[3]))
         {
-            currentGames.Add(name[3], data);
+            currentGames.Add(address[3], data);
             names = currentGames.Keys.ToArray();
         }
         found.text = "Found " + currentGames.Count.ToString() + " Games";
